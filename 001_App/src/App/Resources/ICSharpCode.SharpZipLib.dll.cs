@@ -44,7 +44,7 @@ namespace App.Resources
         {
             if (buf == null)
             {
-                throw new ArgumentNullException(LockHolderTwo.GetString(72212864, -756617800, 1354479458));
+                throw new ArgumentNullException(ResourceStringLoader.LoadString(72212864, -756617800, 1354479458));
             }
             if (off < 0 || len < 0 || off + len > buf.Length)
             {

@@ -1,0 +1,11 @@
+namespace App.Resources
+{
+    internal interface IChecksum
+    {
+        long Value { get; }
+        void Reset();
+        void Update(int bval);
+        void Update(byte[] buffer);
+        void Update(byte[] buf, int off, int len);
+    }
+}
