@@ -33,6 +33,14 @@ namespace Tests
         }
 
         [Fact]
+        public void ReleasesTheFileWhenTheEntryFails()
+        {
+            Device.LogComs = true;
+            new ComLog().LogEvent(null);
+            using (File.Open("log.txt", FileMode.Open, FileAccess.Read, FileShare.None)) { }
+        }
+
+        [Fact]
         public void WritesNothingWhenOff()
         {
             Device.LogComs = false;

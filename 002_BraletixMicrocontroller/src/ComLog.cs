@@ -117,10 +117,11 @@ namespace Braletix.Microcontroller
 				{
 					// The relative path puts the file in the process's current directory; closing
 					// after each entry leaves it unlocked between events.
-					sw = File.AppendText("log.txt");
-					sw.WriteLine(Encode(Data));
-					sw.Flush();
-					sw.Close();	
+					using (sw = File.AppendText("log.txt"))
+					{
+						sw.WriteLine(Encode(Data));
+						sw.Flush();
+					}
 				}
 				catch
 				{}
