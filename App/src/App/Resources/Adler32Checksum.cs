@@ -32,7 +32,7 @@ namespace App.Resources
             uint n = checksum >> 16;
             // Only the low 8 bits of bval count. From reset, adding 97 gives b = 98, n = 98,
             // checksum 6422626.
-            b = (uint)((int)b + (bval & 255)) % Base;
+            b = (uint)(b + (bval & 255)) % Base;
             n = (b + n) % Base;
             checksum = (n << 16) + b;
         }
@@ -62,9 +62,9 @@ namespace App.Resources
                     count = len;
                 }
                 len -= count;
-                while ((count = count - 1) >= 0)
+                while (--count >= 0)
                 {
-                    b += (uint)(buf[off++] & 255);
+                    b += buf[off++];
                     n += b;
                 }
                 b %= Base;
