@@ -9,62 +9,62 @@ namespace App.Resources
     //取附加文件二进制内容公共方法
     internal static class ResourceStringReader
     {
-        private static readonly object oLock = new object();
-        private static Dictionary<int, string> sFiles = null;
+        private static readonly object SyncRoot = new object();
+        private static Dictionary<int, string> Cache = null;
         #region 取附加文件二进制内容公共方法
         /// <summary>
         /// 取附加文件二进制内容公共方法
         /// </summary>
-        internal static string ReadString(int fId, int offset, int length)
+        internal static string ReadString(int id, int offset, int size)
         {
             // The cache check, the read and the Add all run under one lock. Without it, two
             // threads could both miss the cache and then both Add the same key, and the second Add
             // would throw.
-            lock (oLock)
+            lock (SyncRoot)
             {
-                int md5 = fId ^ 1722892621;
+                int key = id ^ 1722892621;
                 //文件已经读取过，就直接返回
-                if (sFiles != null && sFiles.ContainsKey(md5))
-                    return sFiles[md5];
+                if (Cache != null && Cache.ContainsKey(key))
+                    return Cache[key];
 
                 Assembly asm = Assembly.GetExecutingAssembly();
                 using (Stream stream = asm.GetManifestResourceStream("7c3fc7983f64481a83c6eb9a6ac257d7"))
                 {
-                    byte[] bts0 = new byte[stream.Length];
-                    stream.Read(bts0, 0, Convert.ToInt32(stream.Length));
-                    int offset0 = offset;
+                    byte[] data = new byte[stream.Length];
+                    stream.Read(data, 0, Convert.ToInt32(stream.Length));
+                    int srcOffset = offset;
                     // Stored offsets only hold for the key the assembly is signed with. Without an
                     // eight-byte token, the fixed constant applies.
-                    byte[] pk1 = asm.GetName().GetPublicKeyToken();
-                    if (pk1 != null && pk1.Length == 8)
+                    byte[] token = asm.GetName().GetPublicKeyToken();
+                    if (token != null && token.Length == 8)
                     {
-                        int a = BitConverter.ToInt32(pk1, 0);
-                        int b = BitConverter.ToInt32(pk1, 4);
-                        offset0 = offset0 ^ a ^ b;
+                        int tokenLow = BitConverter.ToInt32(token, 0);
+                        int tokenHigh = BitConverter.ToInt32(token, 4);
+                        srcOffset = srcOffset ^ tokenLow ^ tokenHigh;
                     }
-                    else { offset0 = offset0 ^ 2084224236; }
+                    else { srcOffset = srcOffset ^ 2084224236; }
 
                 // These bytes are decoded with Encoding.Unicode at two bytes per character, so an
                 // odd length leaves a stray last byte.
-                int length0 = length ^ 985171570;
-                byte[] bts = new byte[length0];
-                int k = 0;
-                for (int i = offset0; i < offset0 + length0; i++)
+                int length = size ^ 985171570;
+                byte[] buffer = new byte[length];
+                int index = 0;
+                for (int i = srcOffset; i < srcOffset + length; i++)
                 {
-                    bts[k++] = bts0[i];
+                    buffer[index++] = data[i];
                 }
                 //异或解出真正的数据
-                byte[] bxzs = new byte[length0];
-                Random rd = new Random(md5);
-                rd.NextBytes(bxzs);
-                for (int i = 0; i < length0; i++)
+                byte[] mask = new byte[length];
+                Random random = new Random(key);
+                random.NextBytes(mask);
+                for (int i = 0; i < length; i++)
                 {
-                    bts[i] ^= bxzs[i];
+                    buffer[i] ^= mask[i];
                 }
-                string s = Encoding.Unicode.GetString(bts);
-                if (sFiles == null) { sFiles = new Dictionary<int, string>(); }
-                sFiles.Add(md5, s);
-                return s;
+                string result = Encoding.Unicode.GetString(buffer);
+                if (Cache == null) { Cache = new Dictionary<int, string>(); }
+                Cache.Add(key, result);
+                return result;
             }
             }
         }
